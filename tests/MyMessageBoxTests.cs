@@ -78,12 +78,12 @@ namespace Tests {
 		[InlineData(MessageBoxButtons.AbortRetryIgnore, "PushOK=OK", null, "PushOK", DialogResult.OK)]
 		public void ButtonsFollowTheButtonSet(MessageBoxButtons buttons, string labels, string cancel, string press, DialogResult expected) {
 			var result = Drive(() => MyMessageBox.Show(null as Form, "x", "", buttons, MessageBoxIcon.None), press, form => {
+				var row = form.Controls.OfType<Button>().OrderBy(b => b.TabIndex).ToArray();
 				Assert.Equal(labels, string.Join(" ", Labels(form)));
 				// the first button is the accept button
-				Assert.Equal(Labels(form)[0], ((Button)form.AcceptButton).Name + "=" + ((Button)form.AcceptButton).Text);
+				Assert.Same(row[0], form.AcceptButton);
 				Assert.Equal(cancel, (form.CancelButton as Button)?.Name);
 				// centered in a row, 75 wide with gaps of 16
-				var row = form.Controls.OfType<Button>().OrderBy(b => b.TabIndex).ToArray();
 				var left = (form.ClientSize.Width - (row.Length * 91 - 16)) / 2;
 				Assert.Equal(row.Select((b, i) => left + i * 91), row.Select(b => b.Left));
 				Assert.All(row, b => Assert.Equal(row[0].Top, b.Top));
