@@ -70,10 +70,10 @@ namespace Library {
 			var w_max_size    = 0;
 			var h_text_height = 0;
 			if (TheText.Length > 0) {
-				// Only "\r\n" splits lines, so a lone "\n" stays inside a line.
+				// "\r\n" and a lone "\n" both split lines, as DrawString breaks on either.
 				// StringSplitOptions.None keeps empty lines, and each one still adds a line of
 				// height.
-				text = TheText.Split(new string[] {"\r\n"}, StringSplitOptions.None);
+				text = TheText.Split(new string[] {"\r\n", "\n"}, StringSplitOptions.None);
 				//大きさを算出する
 				var img = new Bitmap(1, 1);
 				var g   = Graphics.FromImage(img);

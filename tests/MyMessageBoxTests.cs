@@ -105,9 +105,9 @@ namespace Tests {
 		}
 
 		[Theory]
-		[InlineData("a\nb", 1)]
+		[InlineData("a\nb", 2)]
 		[InlineData("a\r\n\r\nb", 3)]
-		public void OnlyCrLfSplitsLines(string text, int lines) {
+		public void CrLfAndLfSplitLines(string text, int lines) {
 			Drive(() => MyMessageBox.Show(null as Form, text, "", MessageBoxButtons.OK, MessageBoxIcon.None), "PushOK", form => {
 				Assert.Equal(12 + lines * form.Font.Height + 12 + 23 + 12, form.ClientSize.Height);
 			});
