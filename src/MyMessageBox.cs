@@ -299,6 +299,7 @@ namespace Library {
 				w_icon_size = (int)(32.0F * GrowRate);
 				h_icon_size = (int)(32.0F * GrowRate);
 				e.Graphics.DrawImage((Image)icon_bmap, x, y, w_icon_size, h_icon_size);
+				icon_bmap.Dispose();
 			}
 			//都合上文字の描画
 			if (text.Length > 0) {
@@ -400,7 +401,9 @@ namespace Library {
 			msgbox.TheButtons = buttons;
 			msgbox.TheIcon    = icon;
 			//返す
-			return msgbox.ShowDialog(owner);
+			var result = msgbox.ShowDialog(owner);
+			msgbox.Dispose();
+			return result;
 		}
 
 		// WPF向け
@@ -472,6 +475,7 @@ namespace Library {
 				result = System.Windows.MessageBoxResult.No;
 				break;
 			}
+			msgbox.Dispose();
 			//返す
 			return result;
 		}
