@@ -298,7 +298,7 @@ namespace Library {
 				y = gap_large;
 				w_icon_size = (int)(32.0F * GrowRate);
 				h_icon_size = (int)(32.0F * GrowRate);
-				e.Graphics.DrawImage((Image)icon_bmap, x, y, w_icon_size, h_icon_size);
+				e.Graphics.DrawImage(icon_bmap, x, y, w_icon_size, h_icon_size);
 				icon_bmap.Dispose();
 			}
 			//都合上文字の描画
@@ -340,7 +340,7 @@ namespace Library {
 			this.TableMess = new Library.CtrlStringTable();
 			this.SuspendLayout();
 			// TableMess
-			this.TableMess.Anchor   = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+			this.TableMess.Anchor   = AnchorStyles.Top | AnchorStyles.Right;
 			this.TableMess.Location = new System.Drawing.Point(92, 8);
 			this.TableMess.Name     = "TableMess";
 			this.TableMess.Size     = new System.Drawing.Size(56, 16);
